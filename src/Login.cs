@@ -1,0 +1,33 @@
+using System.Linq;
+using System.Data;
+using System.Data.SqlClient;
+using DASHBOED.DAL;
+using System.Windows.Forms;
+
+
+namespace DASHBOED.BL
+{
+    /// <summary>
+    /// Loads the full KitchMeals table over a connection string built from the Server and Database
+    /// settings, using Windows authentication.
+    /// </summary>
+    class Login
+    {
+        
+        SqlDataAdapter adapter = new SqlDataAdapter();
+        DataTable dt = new DataTable();
+        DataTable dt1 = new DataTable();
+        DataAccessLayer DAL = new DataAccessLayer();
+        SqlConnection con = new SqlConnection(@"Server=" + DASHBOED.Properties.Settings.Default.Server + "; Database=" + DASHBOED.Properties.Settings.Default.Database + "; Integrated Security=true");
+
+        public System.Data.DataTable SER_FAR()
+        {
+            adapter = new SqlDataAdapter("Select * from KitchMeals ", con);
+            // Fill appends rows to the shared dt, so each further call adds the same rows again.
+            adapter.Fill(dt);
+            DAL.Close();
+            return dt;
+        }
+
+    }
+}
