@@ -23,7 +23,7 @@ namespace DASHBOED.BL
         public System.Data.DataTable SER_FAR()
         {
             adapter = new SqlDataAdapter("Select * from KitchMeals ", con);
-            // Fill appends rows to the shared dt, so each further call adds the same rows again.
+            dt.Clear();
             adapter.Fill(dt);
             DAL.Close();
             return dt;
