@@ -17,7 +17,7 @@ namespace DASHBOED.PL
         internal ComboBox cmbMonth = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 120 };
         DateTimePicker dtFrom = new DateTimePicker { Width = 200 };
         DateTimePicker dtTo = new DateTimePicker { Width = 200 };
-        internal TextBox txtName = new TextBox { Width = 150 };
+        TextBox txtName = new TextBox { Width = 150 };
         internal DataGridView dgv = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true };
         internal FlowLayoutPanel bar = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
 
