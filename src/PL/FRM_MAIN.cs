@@ -27,17 +27,17 @@ namespace DASHBOED.PL
             Width = 1000;
             Height = 600;
             bar.Controls.AddRange(new Control[] { cmbBranch, dtFrom, dtTo, cmbMonth });
-            Button("Tatbek", () => saler.Tatbek(Branch, dtFrom.Value, dtTo.Value));
-            Button("Tatbek1", () => saler.Tatbek1(Branch, dtFrom.Value, dtTo.Value));
-            Button("talef", () => saler.talef(Branch, dtFrom.Value, dtTo.Value));
-            Button("easha", () => saler.easha(Branch, dtFrom.Value, dtTo.Value));
-            Button("easha1", () => saler.easha1(Branch, dtFrom.Value, dtTo.Value));
-            Button("INVT", () => saler.INVT(Branch, dtFrom.Value, dtTo.Value));
-            Button("Cat_g", () => saler.Cat_g(Branch, dtFrom.Value, dtTo.Value));
-            Button("Cat_g1", () => saler.Cat_g1(Branch, dtFrom.Value, dtTo.Value));
-            Button("alldt", () => saler.alldt(dtFrom.Value, dtTo.Value));
-            Button("allt1", () => saler.allt1(Convert.ToInt32(cmbMonth.SelectedValue)));
-            Button("SER_FAR", login.SER_FAR);
+            ReportButton("Tatbek", () => saler.Tatbek(Branch, dtFrom.Value, dtTo.Value));
+            ReportButton("Tatbek1", () => saler.Tatbek1(Branch, dtFrom.Value, dtTo.Value));
+            ReportButton("talef", () => saler.talef(Branch, dtFrom.Value, dtTo.Value));
+            ReportButton("easha", () => saler.easha(Branch, dtFrom.Value, dtTo.Value));
+            ReportButton("easha1", () => saler.easha1(Branch, dtFrom.Value, dtTo.Value));
+            ReportButton("INVT", () => saler.INVT(Branch, dtFrom.Value, dtTo.Value));
+            ReportButton("Cat_g", () => saler.Cat_g(Branch, dtFrom.Value, dtTo.Value));
+            ReportButton("Cat_g1", () => saler.Cat_g1(Branch, dtFrom.Value, dtTo.Value));
+            ReportButton("alldt", () => saler.alldt(dtFrom.Value, dtTo.Value));
+            ReportButton("allt1", () => saler.allt1(Convert.ToInt32(cmbMonth.SelectedValue)));
+            ReportButton("SER_FAR", login.SER_FAR);
             bar.Controls.Add(txtName);
             Button rename = new Button { Text = "update", AutoSize = true };
             rename.Click += (s, e) => { saler.update(txtName.Text, Branch); FillBranches(); };
@@ -55,7 +55,7 @@ namespace DASHBOED.PL
             get { return Convert.ToInt32(cmbBranch.SelectedValue); }
         }
 
-        void Button(string name, Func<DataTable> job)
+        void ReportButton(string name, Func<DataTable> job)
         {
             Button button = new Button { Text = name, AutoSize = true };
             button.Click += (s, e) => dgv.DataSource = job();

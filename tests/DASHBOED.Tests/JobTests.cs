@@ -51,8 +51,9 @@ namespace DASHBOED.Tests
         [Fact]
         public void BranchListHasOnlyBranchesWithAnImageSizeRow()
         {
-            Assert.Equal(new[] { 1, 2 }, saler.Branch().Rows.Cast<DataRow>().Select(r => (int)r["BranchId"]));
-            Assert.Equal("North", saler.Branch().Rows[0]["Name"]);
+            DataTable branches = saler.Branch();
+            Assert.Equal(new[] { 1, 2 }, branches.Rows.Cast<DataRow>().Select(r => (int)r["BranchId"]));
+            Assert.Equal("North", branches.Rows[0]["Name"]);
         }
 
         [Fact]
