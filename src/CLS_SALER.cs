@@ -225,14 +225,14 @@ namespace DASHBOED.BL
             return ds;
         }
 
-        public void update(String Guid_Row, int ID)
+        public void update(String name, int ID)
         {
             DataAccessLayer DAL = new DataAccessLayer();
             DAL.Open();
 
             // Single quotes in the new name are doubled so they stay inside the SQL literal. A
             // null name is stored as an empty string.
-            DAL.CMD_SQL("update BranchsTable set Name='" + (Guid_Row ?? "").Replace("'", "''") + "' where  ID ='" + ID + "'");
+            DAL.CMD_SQL("update BranchsTable set Name='" + (name ?? "").Replace("'", "''") + "' where  ID ='" + ID + "'");
 
         }
 
