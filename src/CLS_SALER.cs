@@ -20,7 +20,7 @@ namespace DASHBOED.BL
             return ds;
         }
 
-        public DataTable Branch1()
+        public DataTable Month()
         {
             DataAccessLayer1 DAL = new DataAccessLayer1();
             DataTable ds = new DataTable();

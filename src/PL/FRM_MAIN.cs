@@ -47,7 +47,7 @@ namespace DASHBOED.PL
             FillBranches();
             cmbMonth.DisplayMember = "name_mo";
             cmbMonth.ValueMember = "id";
-            cmbMonth.DataSource = saler.Branch1();
+            cmbMonth.DataSource = saler.Month();
         }
 
         int Branch

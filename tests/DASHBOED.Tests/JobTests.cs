@@ -59,7 +59,7 @@ namespace DASHBOED.Tests
         [Fact]
         public void MonthListComesFromTheTargetsDatabase()
         {
-            Assert.Equal(new[] { new object[] { 2, "February" }, new object[] { 3, "March" } }, Rows(saler.Branch1()));
+            Assert.Equal(new[] { new object[] { 2, "February" }, new object[] { 3, "March" } }, Rows(saler.Month()));
         }
 
         [Fact]
