@@ -1,9 +1,6 @@
 using System;
-using System.Linq;
 using DASHBOED.DAL;
 using System.Data;
-using System.Data.SqlClient;
-using DASHBOED;
 namespace DASHBOED.BL
 {
     class CLS_SALER
