@@ -1,8 +1,6 @@
-using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
 using DASHBOED.DAL;
-using System.Windows.Forms;
 
 
 namespace DASHBOED.BL
@@ -14,13 +12,12 @@ namespace DASHBOED.BL
     class Login
     {
         
-        SqlDataAdapter adapter = new SqlDataAdapter();
+        SqlDataAdapter adapter;
         DataTable dt = new DataTable();
-        DataTable dt1 = new DataTable();
         DataAccessLayer DAL = new DataAccessLayer();
         SqlConnection con = new SqlConnection(@"Server=" + DASHBOED.Properties.Settings.Default.Server + "; Database=" + DASHBOED.Properties.Settings.Default.Database + "; Integrated Security=true");
 
-        public System.Data.DataTable SER_FAR()
+        public DataTable SER_FAR()
         {
             adapter = new SqlDataAdapter("Select * from KitchMeals ", con);
             dt.Clear();
